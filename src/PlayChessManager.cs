@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayChessManager : MonoBehaviour
+{
+    public PlayChessManager()
+    {
+    }
+}
