@@ -34,7 +34,7 @@ public class SaveLoad : MonoBehaviour {
 
                 MemoryStream ms = new MemoryStream();
                 xmlFormat.Serialize(ms, savedUsers);
-                byte[] bytes = ms.GetBuffer();
+                byte[] bytes = ms.ToArray();
 
                 PlayerPrefs.SetString("Users", System.Convert.ToBase64String(bytes));
             }
