@@ -245,7 +245,9 @@ public static class Scenes
     static void Common(bool texts)
     {
         panels.Clear();
-        Make("MyUnitySingleton", null, typeof(MyUnitySingleton), typeof(AudioSource));
+        AudioSource music = Make("MyUnitySingleton", null, typeof(MyUnitySingleton), typeof(AudioSource)).GetComponent<AudioSource>();
+        music.clip = new AudioClip { name = "Music" };
+        music.Play();
         if (!texts)
             return;
         Fonts fonts = Add<Fonts>("Fonts");

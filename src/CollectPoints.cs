@@ -19,6 +19,7 @@ public class CollectPoints : GameMode
 		Files.ReadBoardFromFile(Files.GetPosition(Game.numLevel));
 		CountDownMoves.Reset(Files.GetLimitNumMoves(Game.numLevel));
 		CollectPoints.numPoints = Files.GetNumPoints(Game.numLevel);
+		CollectPoints.numPointsCollected = 0;
 		PointsSlider.slider.Reset(0, CollectPoints.numPoints, 5f);
 		Game.paused = false;
 		Game.piecesActive = true;

@@ -55,10 +55,12 @@ public class GetReady : MonoBehaviour
 		Game.paused = true;
 		instance.countdownHolder.SetActive (true);
 		count = 3;
+		instance.InvokeRepeating ("GetReadySecond", 0, 1);
 	}
 
 	public static void GetReadyFinish ()
 	{
+		instance.CancelInvoke ("GetReadySecond");
 		instance.countdown.GetComponent<Text> ().text = string.Empty;
 		instance.countdownHolder.SetActive (false);
 		Game.paused = false;

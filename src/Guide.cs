@@ -209,6 +209,26 @@ public class Guide : MonoBehaviour
 
 	public static int[] GetRandomMove(string color)
 	{
-		return new int[2];
+		List<int[]> moves = new List<int[]>();
+		foreach (GameObject gameObject in Board.boardArray)
+		{
+			if (gameObject != null && gameObject.GetComponent<Piece>() != null && gameObject.GetComponent<Piece>().color == color)
+			{
+				Piece component = gameObject.GetComponent<Piece>();
+				Guide.CreateGuide(component.x, component.y, component.piece, component.color);
+				for (int i = 0; i < 8; i++)
+				{
+					for (int j = 0; j < 8; j++)
+					{
+						if (Guide.IsInGuide(j, i))
+						{
+							moves.Add(new int[] { component.x, component.y, j, i });
+						}
+					}
+				}
+				Guide.CleanGuide();
+			}
+		}
+		return moves[UnityEngine.Random.Range(0, moves.Count)];
 	}
 }

@@ -273,7 +273,7 @@ public class PlayChess : GameMode
         }
         else
         {
-            Guide.CreateGuide(y, x, piece, color);
+            Guide.CreateGuide(x, y, piece, color);
         }
     }
 

@@ -92,13 +92,19 @@ namespace AbsoluteZero
         else
           throw new ArgumentException("expected startpos or fen");
 
-        for (int i = movesAt + 1; i < words.Length; i++)
-          next.Make(next.ParseMove(words[i]));
+        // A move that is not legal ends the list: the position is the one reached before it.
         position = next;
+        for (int i = movesAt + 1; i < words.Length; i++)
+        {
+          Move move = next.ParseMove(words[i]);
+          if (!next.LegalMoves().Exists(m => m.From == move.From && m.To == move.To && m.Promotion == (move.Promotion == Piece.Empty && m.Promotion != Piece.Empty ? Piece.Queen : move.Promotion)))
+            throw new ArgumentException("Illegal move " + words[i]);
+          next.Make(move);
+        }
       }
       catch (ArgumentException e)
       {
-        UnityEngine.Debug.Log("Invalid position (" + e.Message + "): " + string.Join(" ", words));
+        UnityEngine.Debug.Log("Position (" + e.Message + "): " + string.Join(" ", words));
       }
     }
 
