@@ -48,8 +48,9 @@ static class TestGame
         Assert.Empty(Engine.exceptions);
     }
 
-    public static GameObject Find(string name)
+    /// <summary>A panel of the loaded scene, open or closed.</summary>
+    public static GameObject Panel(string name)
     {
-        return GameObject.Find(name);
+        return Scenes.panels.Find(panel => panel.name == name);
     }
 }
