@@ -31,4 +31,20 @@ public class StartTests
         TestGame.Run(0.2f);
         Assert.Equal("ChooseMap", Application.loadedLevelName);
     }
+
+    [Fact]
+    public void EverySceneOfTheTableLoadsAndRunsItsFirstSeconds()
+    {
+        TestGame.NewProfile();
+        Game.mode = "Puzzles";
+        Game.numLevelPackage = 0;
+        Game.numLevel = 0;
+        for (int index = 0; index < 9; index++)
+        {
+            Levels.numMap = index >= 4 && index < 8 ? index - 4 : Levels.numMap;
+            TestGame.Load(Engine.SceneName(index));
+            TestGame.Run(3);
+        }
+        Assert.Equal("Game", Application.loadedLevelName);
+    }
 }

@@ -21,6 +21,7 @@ static class TestGame
         SaveLoad.isSaving = true;
         SaveLoad.savedUsers = new Users(true);
         SaveLoad.savedUser.fullVersion = fullVersion;
+        SaveLoad.Save();
         Levels.numPackage = -1;
         Levels.numMap = 0;
         return SaveLoad.savedUser;
