@@ -54,4 +54,61 @@ static class TestGame
     {
         return Scenes.panels.Find(panel => panel.name == name);
     }
+
+    /// <summary>The map loaded, its package opened and the level clicked: the Game scene with its instructions.</summary>
+    public static void OpenLevel(int numMap, int package, int level)
+    {
+        OpenPackage(numMap, package);
+        Levels.levels.PanelLevelClick(level);
+        Run(0.1f);
+    }
+
+    public static void OpenPackage(int numMap, int package)
+    {
+        Levels.numMap = numMap;
+        Load("Map" + (numMap + 1));
+        Run(0.1f);
+        Levels.levels.LevelClick(package);
+    }
+
+    /// <summary>The instructions' OK: the level starts.</summary>
+    public static void Ok()
+    {
+        Instructions.instructions.OkButton();
+        Run(0.1f);
+    }
+
+    /// <summary>The board cell of a square such as "e4".</summary>
+    public static Vector3 Cell(string square)
+    {
+        return Board.GetCellPosition(square[0] - 'a', 8 - (square[1] - '0'));
+    }
+
+    public static GameObject At(string square)
+    {
+        return Board.boardArray[square[0] - 'a', 8 - (square[1] - '0')];
+    }
+
+    /// <summary>Drags the piece on one square to another as the mouse does, then lets the moves play out.</summary>
+    public static void Drag(string from, string to, float seconds = 3)
+    {
+        GameObject piece = At(from);
+        Input.mousePosition = Cell(from);
+        piece.SendMessage("OnMouseDown");
+        Input.mousePosition = Cell(to);
+        piece.SendMessage("OnMouseDrag");
+        piece.SendMessage("OnMouseUp");
+        Run(seconds);
+    }
+
+    /// <summary>Taps the piece, then the lit cell it should go to.</summary>
+    public static void Tap(string from, string to, float seconds = 3)
+    {
+        GameObject piece = At(from);
+        Input.mousePosition = Cell(from);
+        piece.SendMessage("OnMouseDown");
+        piece.SendMessage("OnMouseUp");
+        Guide.guideArray[to[0] - 'a', 8 - (to[1] - '0')].SendMessage("OnMouseUpAsButton");
+        Run(seconds);
+    }
 }
