@@ -75,4 +75,22 @@ public class SettingsTests
         Assert.True(music.isPlaying);
         Assert.Equal(1, music.volume);
     }
+
+    [Fact]
+    public void PiecesInTheGameRedrawInTheChosenStyle()
+    {
+        TestGame.NewProfile();
+        TestGame.OpenLevel(0, 0, 0);
+        TestGame.Ok();
+        Assert.Equal("VincenWhiteRook", TestGame.At("d1").GetComponent<SpriteRenderer>().sprite.name);
+
+        SettingsPanel settings = OpenSettings();
+        settings.PiecesToggle(2);
+        Assert.Equal("DefaultWhiteRook", TestGame.At("d1").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("DefaultBlackKing", TestGame.At("g8").GetComponent<SpriteRenderer>().sprite.name);
+        settings.SettingsClose();
+        TestGame.Run(0.3f);
+        Assert.False(Game.paused);
+        Assert.Equal(2, TestGame.Saved().GetCurrentUser().pieces);
+    }
 }
