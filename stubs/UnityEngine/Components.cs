@@ -72,14 +72,11 @@ namespace UnityEngine
         public float volume = 1;
         public bool isPlaying { get; private set; }
 
-        /// <summary>The last clip played with PlayOneShot.</summary>
-        public AudioClip lastOneShot { get; private set; }
-
         public void Play() { isPlaying = true; }
 
         public void Pause() { isPlaying = false; }
 
-        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     /// <summary>Plays from the moment it is made; isStopped once its duration has passed.</summary>

@@ -26,8 +26,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return o != null; }
-
         public override bool Equals(object other) { return other is Object && this == (Object)other; }
 
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
@@ -61,20 +59,10 @@ namespace UnityEngine
             return clone;
         }
 
-        /// <summary>Active objects of the scene of that type (GameObject or a component type).</summary>
+        /// <summary>The active objects of the scene; the game asks for GameObjects only.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
-            List<Object> found = new List<Object>();
-            foreach (GameObject go in Engine.Active())
-            {
-                if (type.IsAssignableFrom(typeof(GameObject)))
-                    found.Add(go);
-                else
-                    foreach (Component c in go.components)
-                        if (type.IsInstanceOfType(c))
-                            found.Add(c);
-            }
-            return found.ToArray();
+            return Engine.Active().ToArray();
         }
     }
 
@@ -86,8 +74,6 @@ namespace UnityEngine
         internal bool inScene;
         internal bool keptOnLoad;
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         /// <summary>With typeof(RectTransform) among the types, the object's transform is a RectTransform.</summary>
         public GameObject(string name, params Type[] types)
@@ -194,8 +180,6 @@ namespace UnityEngine
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
@@ -215,8 +199,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
-
         /// <summary>Calls the method by name after the time, whether or not the object is active.</summary>
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
 
@@ -224,8 +206,6 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.now + time, rate = repeatRate });
         }
-
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
     }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { LinuxPlayer, Android }
 
-    public enum KeyCode { None, Escape, Menu }
+    public enum KeyCode { Escape, Menu }
 
     public static class Application
     {
