@@ -126,15 +126,25 @@ public class PlayChessTests
     }
 
     [Fact]
-    public void ARandomGameIsPlayedToItsEnd()
+    public void ARandomGameEndsWhenAKingCanBeTaken()
     {
         Play(2, 8);
         Assert.False(PlayChess.engineOn);
         TestGame.Tap("e2", "e4");
         Moves("d1h5 f1c4 h5f7");
-        // Black's last random move leaves its king in check: the engine drops it and finds White has won.
+        // Black's last random move ignores the mate: White could take its king, so White has won.
         Assert.Equal("e2e4 h7h6 d1h5 b8a6 f1c4 c7c6 h5f7 b7b6", string.Join(" ", PlayChess.moves));
         Assert.Equal("Black Pawn", Is("b6"));
         Cleared(2, 3);
+
+        // White's king walks next to Black's e5 pawn: the game goes on until a random Black move takes it.
+        Play(2, 180);
+        Moves("e2e4 e1e2 e2d3 d3d4");
+        Assert.Equal("Black Pawn", Is("e5"));
+        Assert.Equal("", PlayChess.state);
+        Assert.False(GameButtons.instance.levelCleared.activeSelf);
+        Moves("d1f3");
+        Assert.Equal("Black Pawn", Is("d4"));
+        Cleared(2, 1);
     }
 }

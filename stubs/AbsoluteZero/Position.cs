@@ -195,10 +195,7 @@ namespace AbsoluteZero
         Square[row + (kingside ? 7 : 0)] = Piece.Empty;
       }
 
-      int promotion = move.Promotion;
-      if (type == Piece.Pawn && promotion == Piece.Empty && (Row(move.To) == 0 || Row(move.To) == 7))
-        promotion = Piece.Queen;
-      Square[move.To] = promotion != Piece.Empty ? promotion | colour : piece;
+      Square[move.To] = move.Promotion != Piece.Empty ? move.Promotion | colour : piece;
       Square[move.From] = Piece.Empty;
 
       CastleRights &= ~(RightsLostAt(move.From) | RightsLostAt(move.To));

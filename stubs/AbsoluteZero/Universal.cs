@@ -92,15 +92,10 @@ namespace AbsoluteZero
         else
           throw new ArgumentException("expected startpos or fen");
 
-        // A move that is not legal ends the list: the position is the one reached before it.
+        // Every move is played as given: the game has already played it on its board by its own rules.
         position = next;
         for (int i = movesAt + 1; i < words.Length; i++)
-        {
-          Move move = next.ParseMove(words[i]);
-          if (!next.LegalMoves().Exists(m => m.From == move.From && m.To == move.To && m.Promotion == (move.Promotion == Piece.Empty && m.Promotion != Piece.Empty ? Piece.Queen : move.Promotion)))
-            throw new ArgumentException("Illegal move " + words[i]);
-          next.Make(move);
-        }
+          next.Make(next.ParseMove(words[i]));
       }
       catch (ArgumentException e)
       {
@@ -111,12 +106,24 @@ namespace AbsoluteZero
     static void GameState(Position p, out string state, out string message)
     {
       string side = p.SideToMove == Piece.White ? "White" : "Black";
-      if (!p.HasLegalMove())
+      string other = p.SideToMove == Piece.White ? "Black" : "White";
+      int otherKing = p.KingSquare(p.SideToMove ^ 1);
+      if (p.KingSquare(p.SideToMove) < 0)
+      {
+        state = other + "Won";
+        message = side + " has lost its king: " + other + " wins";
+      }
+      else if (otherKing < 0 || p.IsAttacked(otherKing, p.SideToMove))
+      {
+        state = side + "Won";
+        message = other + "'s king can be taken: " + side + " wins";
+      }
+      else if (!p.HasLegalMove())
       {
         if (p.InCheck())
         {
-          state = p.SideToMove == Piece.White ? "BlackWon" : "WhiteWon";
-          message = "Checkmate: " + (p.SideToMove == Piece.White ? "Black" : "White") + " wins";
+          state = other + "Won";
+          message = "Checkmate: " + other + " wins";
         }
         else
         {
