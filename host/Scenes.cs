@@ -118,6 +118,7 @@ public static class Scenes
         {
             GameObject level = Make("Level_" + i, null, typeof(Button), typeof(Animator));
             Children(level.transform, "Lock", "Star1", "Star2", "Star3", "CupPlayChess", "CupTimeTrial");
+            level.transform.FindChild("Lock").gameObject.SetActive(i != 0);
             if (i >= 3)
                 Children(level.transform, "LockNew");
         }
@@ -225,6 +226,8 @@ public static class Scenes
         pieceSlider.handle = Make("Handle", pieceSlider.transform, typeof(Image));
         pieceSlider.target = Make("Target", pieceSlider.transform, typeof(Image));
         pieceSlider.pieces = Placeholders("Piece", 6);
+        pieceSlider.handle.GetComponent<Image>().sprite = pieceSlider.pieces[0];
+        pieceSlider.target.GetComponent<Image>().sprite = pieceSlider.pieces[1];
         SettingsPanel();
         GameObject help = Make("HelpButton", null, typeof(Button));
 

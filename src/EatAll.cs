@@ -153,7 +153,10 @@ public class EatAll : GameMode
         MonstersSpecialAbility(monsterEated);
 
         if (numMonsters == monstersEated)
+        {
             Success();
+            return;
+        }
 
         if (limit == "Moves")
         {

@@ -42,6 +42,7 @@ public class Piece : CellObject
         {
             BlinkEnd();
             drag = true;
+            Guide.CleanGuide();
             if (Game.mode != "PlayChess")
             {
                 Guide.CreateGuide(x, y, piece, color);

@@ -90,6 +90,7 @@ public class PointsSlider : MonoBehaviour
     public void Reset(int value, int maxValue, float speed=5f)
     {
         this.speed = speed;
+        this.value = value;
 
         numStars = 0;
 

@@ -78,7 +78,7 @@ public class MiniGameTests
     static float Slider() { return PointsSlider.slider.sliderObject.GetComponent<Slider>().value; }
 
     [Fact]
-    public void AllTheMonstersCapturedGiveThreeStars()
+    public void AllTheMonstersCapturedGiveThreeStarsAndAReplayStartsFromZero()
     {
         TestGame.NewProfile();
         TestGame.OpenLevel(0, 1, 0);
@@ -89,6 +89,26 @@ public class MiniGameTests
         Assert.Equal(5, Slider());
         TestGame.Run(2);
         Assert.True(GameButtons.instance.levelCleared.activeSelf);
+        Assert.Equal(3, Map1().stars[1][0]);
+
+        GameButtons.instance.CompleteReplayButton();
+        TestGame.Run(1);
+        Random.InitState(22); // the Copy monster makes a copy
+        Play("a1-a2");
+        Assert.Equal(6, PointsSlider.slider.maxValue);
+        Assert.Equal(0, Slider());
+    }
+
+    [Fact]
+    public void AWinOnTheLastMoveGoesOnToTheNextLevelOnce()
+    {
+        TestGame.NewProfile().autoOn = true;
+        TestGame.OpenLevel(0, 1, 0);
+        TestGame.Ok();
+        Random.InitState(0);
+        Play("a1-a6 a6-e6 e6-e2 e2-h2 h2-h3 h3-h4 h4-h5 h5-h8", 3);
+        Assert.Equal(1, Game.numLevel);
+        Assert.Equal("HitAllTargets", Instructions.mode);
         Assert.Equal(3, Map1().stars[1][0]);
     }
 

@@ -105,6 +105,21 @@ public class PuzzleTests
     }
 
     [Fact]
+    public void ASecondPiecePressedLightsOnlyItsOwnCells()
+    {
+        TestGame.NewProfile();
+        Play(0, 0);
+        foreach (string square in new[] { "d1", "g1" })
+        {
+            Input.mousePosition = TestGame.Cell(square);
+            TestGame.At(square).SendMessage("OnMouseDown");
+            TestGame.At(square).SendMessage("OnMouseUp");
+        }
+        Assert.True(Guide.IsInGuide(5, 7)); // f1, the king's
+        Assert.False(Guide.IsInGuide(3, 0)); // d8, the rook's
+    }
+
+    [Fact]
     public void TheFifthMistakeLosesTheLevel()
     {
         TestGame.NewProfile();
