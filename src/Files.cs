@@ -299,9 +299,9 @@ public class Files : MonoBehaviour
 		// Subtracting 97 ('a') turns files a–h into columns 0–7. 7 - (rank - 49) turns ranks 1–8
 		// into rows 7–0, so "e8=Q" targets (4, 0).
 		Game.moveTo[1] = 7 - (move[move.Length-3] - 49);
-		Game.moveFrom[0] = Game.moveTo[0];
-		// The source square is the same column, one row higher in index.
-		Game.moveFrom[1] = Game.moveTo[1] + 1;
+		// The source square is in the move's first column, one row back toward the mover's side.
+		Game.moveFrom[0] = move[0] - 97;
+		Game.moveFrom[1] = Game.moveTo[1] + (color == "White" ? 1 : -1);
 	}
 	else
 	{

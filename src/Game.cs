@@ -82,7 +82,7 @@ public class Game : MonoBehaviour
 
     public void myInvoke(string function, float time)
     {
-        Invoke("ComputerMovedDelay", 0.3f);
+        Invoke(function, time);
     }
 
 	void Awake()

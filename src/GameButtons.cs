@@ -32,11 +32,11 @@ public class GameButtons : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Menu))
+			if (Input.GetKeyDown(KeyCode.Menu))
 			{
 				this.PauseLoad();
 			}
-			else if (Input.GetKey(KeyCode.Escape))
+			else if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				this.ExitToMap();
 			}

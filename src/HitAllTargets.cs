@@ -1,5 +1,6 @@
 using GameAnalyticsSDK;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class HitAllTargets : GameMode
@@ -109,7 +110,7 @@ public class HitAllTargets : GameMode
         {
             List<int[]> cells = Guide.GetCheck();
             ParticleManager.particleManager.CreateChecks(cells, true);
-            numTargetsHit += cells.Count;
+            numTargetsHit += cells.Select(cell => cell[2] * 8 + cell[3]).Distinct().Count();
             PointsSlider.slider.UpdateSlider(numTargetsHit);
         }
         if (numTargets == numTargetsHit)

@@ -49,7 +49,7 @@ public class Levels : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if ((Application.platform == RuntimePlatform.Android) && Input.GetKey(KeyCode.Escape))
+        if ((Application.platform == RuntimePlatform.Android) && Input.GetKeyDown(KeyCode.Escape))
         {
             if (Panel.activeSelf)
                 Invoke("PanelExit", 0.4f);

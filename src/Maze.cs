@@ -77,7 +77,6 @@ public class Maze : GameMode
         {
             Board.RemoveCellObject(newX, newY);
             Success();
-            Sounds.instance.Play(Sounds.instance.winSound);
         }
 
         Board.MoveCellObject(piece, newX, newY);

@@ -36,7 +36,7 @@ public class MenuScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if ((Application.platform == RuntimePlatform.Android) && Input.GetKey(KeyCode.Escape)) {
+        if ((Application.platform == RuntimePlatform.Android) && Input.GetKeyDown(KeyCode.Escape)) {
             if (selectPlayerPanel.activeSelf)
                 selectPlayerPanel.GetComponent<SelectPlayerPanel>().SelectPlayerClose();
             else

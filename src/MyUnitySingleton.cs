@@ -21,6 +21,8 @@ public class MyUnitySingleton : MonoBehaviour {
 
         instance = this;
         DontDestroyOnLoad(gameObject);
+        // The listener volume is the sound setting; the music has its own.
+        GetComponent<AudioSource>().ignoreListenerVolume = true;
     }
 
 	void Update () {

@@ -65,12 +65,10 @@ class SettingsPanel : MonoBehaviour {
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Settings:musicOn");
 
         SaveLoad.savedUser.musicOn = musicToggle.GetComponent<Toggle>().isOn;
-        // Convert.ToInt32 maps the flag to volume 1 or 0. Sound and music both write this one
-        // global listener volume, so whichever changed last decides it.
-        AudioListener.volume = Convert.ToInt32(SaveLoad.savedUser.musicOn);
         SaveLoad.Save();
 
-        // The music is also faded in or out on the persistent music source.
+        // The music is faded in or out on the persistent music source, which the sound setting's
+        // listener volume leaves alone.
         if (SaveLoad.savedUser.musicOn) {
             MyUnitySingleton.Play();
         }

@@ -94,6 +94,11 @@ public class User
 						this.mapsSave[j].playChess[i]=0;
 					}
 			}
+			// Before version 22 the one map's progress was kept in the user's own arrays.
+			for(int i = 0;i<stars.Length;i++)
+				Array.Copy(stars[i], this.mapsSave[0].stars[i], stars[i].Length);
+			Array.Copy(timeTrial, this.mapsSave[0].timeTrial, timeTrial.Length);
+			Array.Copy(playChess, this.mapsSave[0].playChess, playChess.Length);
 		}
 	}
 

@@ -151,7 +151,9 @@ public class MiniGameTests
         Assert.Equal("HitAllTargets", Game.mode);
         TestGame.Ok();
         TestGame.Run(4);
-        Play("b1-c3 c3-d5 d5-f4");
+        Play("b1-c3");
+        Assert.Equal(2, HitAllTargets.numTargetsHit); // e4 is hit by the knight and the rook: one target
+        Play("c3-d5 d5-f4");
         Assert.Equal(5, HitAllTargets.numTargetsHit);
         Assert.Equal(0, Board.GetNumTargets());
         TestGame.Run(2);

@@ -39,11 +39,18 @@ public class ProfilesTests
     }
 
     [Fact]
-    public void AProfileOlderThanVersion22IsUpgradedWithEmptyMaps()
+    public void AProfileOlderThanVersion22IsUpgradedWithItsProgressInTheFirstMap()
     {
         User user = TestGame.NewProfile();
         user.numVersion = 21;
         user.mapsSave = new MapSave[0];
+        user.stars = new int[Globals.numPackages][];
+        for (int package = 0; package < Globals.numPackages; package++)
+            user.stars[package] = new int[Globals.numLevelsInPackage];
+        user.stars[2][4] = 3;
+        user.timeTrial = new int[Globals.numPackages];
+        user.timeTrial[1] = 7;
+        user.playChess[5] = 2;
         SaveLoad.Save();
 
         User old = TestGame.Saved().GetCurrentUser();
@@ -52,6 +59,9 @@ public class ProfilesTests
         Assert.Equal(22, old.numVersion);
         Assert.Equal(Globals.numMaps, old.mapsSave.Length);
         Assert.Equal(Globals.numLevelsInPackage, old.mapsSave[3].stars[9].Length);
-        Assert.Equal(0, old.GetNumStars());
+        Assert.Equal(3, old.mapsSave[0].stars[2][4]);
+        Assert.Equal(7, old.mapsSave[0].timeTrial[1]);
+        Assert.Equal(2, old.mapsSave[0].playChess[5]);
+        Assert.Equal(3 + 7 * 3 + 2 * 10, old.GetNumStars());
     }
 }

@@ -232,6 +232,16 @@ public class PuzzleTests
         Assert.Equal("WhiteQueen", PieceAt("b8"));
         Assert.True(Cleared.activeSelf);
         Assert.Equal(2, TestGame.Saved().GetCurrentUser().mapsSave[0].stars[0][2]);
+
+        // Black's reply promotes as it captures: the move starts on its own pawn's square.
+        TestGame.OpenLevel(0, 2, 0);
+        Files.files[0][2] = new TextAsset("[{\"mode\": \"Puzzles\", \"position\": \"8/1P6/8/8/8/8/6p1/7R\", \"moves\": \"b8=Q gxh1=Q Qb2\"}]");
+        TestGame.Ok();
+        TestGame.Drag("b7", "b8", 1);
+        GameButtons.instance.PromotionChoose("q");
+        TestGame.Run(3);
+        Assert.Null(TestGame.At("g2"));
+        Assert.Equal("Black", TestGame.At("h1").GetComponent<Piece>().color);
     }
 
     [Fact]

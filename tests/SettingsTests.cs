@@ -42,7 +42,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void SoundAndMusicEachSetTheVolumeAndTheMusicFades()
+    public void SoundSetsTheVolumeAndTheMusicFadesOnItsOwn()
     {
         TestGame.NewProfile();
         TestGame.Load("Menu");
@@ -53,15 +53,18 @@ public class SettingsTests
         settings.soundToggle.GetComponent<Toggle>().isOn = false;
         settings.SoundToggle();
         Assert.Equal(0, AudioListener.volume);
+        Assert.True(music.ignoreListenerVolume); // the music plays on without the sounds
         Assert.False(TestGame.Saved().GetCurrentUser().soundOn);
 
         settings.musicToggle.GetComponent<Toggle>().isOn = true;
         settings.MusicToggle();
-        Assert.Equal(1, AudioListener.volume);
+        Assert.Equal(0, AudioListener.volume);
 
+        settings.soundToggle.GetComponent<Toggle>().isOn = true;
+        settings.SoundToggle();
         settings.musicToggle.GetComponent<Toggle>().isOn = false;
         settings.MusicToggle();
-        Assert.Equal(0, AudioListener.volume);
+        Assert.Equal(1, AudioListener.volume);
         TestGame.Run(1);
         Assert.InRange(music.volume, 0.4f, 0.6f);
         TestGame.Run(1.1f);

@@ -70,6 +70,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
+        public bool ignoreListenerVolume;
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }

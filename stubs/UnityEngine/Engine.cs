@@ -148,6 +148,7 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
+            Input.keys.Clear();
             while (toDestroy.Count > 0)
             {
                 Object obj = toDestroy[0];

@@ -54,10 +54,10 @@ namespace UnityEngine
         /// <summary>Set by the host or a test; the camera maps it one to one.</summary>
         public static Vector3 mousePosition;
 
-        /// <summary>The keys held down, set by the host or a test.</summary>
+        /// <summary>The keys pressed down this frame, set by the host or a test; cleared at the frame's end.</summary>
         public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
     }
 
     public static class AudioListener
