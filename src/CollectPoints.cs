@@ -54,8 +54,7 @@ public class CollectPoints : GameMode
 
 	public static int CalculateStars()
 	{
-		float pointsPercentaje;
-		pointsPercentaje = 1f * (float)CollectPoints.numPointsCollected / (float)CollectPoints.numPoints;
+		float pointsPercentaje = 1f * CollectPoints.numPointsCollected / CollectPoints.numPoints;
 		return Globals.CalculateStars(pointsPercentaje);
 	}
 

@@ -108,9 +108,7 @@ public class GameButtons : MonoBehaviour
 
 	public void CompleteReplayButton()
 	{
-		string mode;
-		mode = Game.mode;
-		switch (mode)
+		switch (Game.mode)
 		{
 		case "Puzzles":
 			GameAnalytics.NewDesignEvent("Game:Puzzle:Replay:Pacakge" + Game.numLevelPackage.ToString("D2") + ":Level" + Game.numLevel.ToString("D2"));
@@ -149,9 +147,7 @@ public class GameButtons : MonoBehaviour
 
 	public void LoseReplayButton()
 	{
-		string mode;
-		mode = Game.mode;
-		switch (mode)
+		switch (Game.mode)
 		{
 		case "Puzzles":
 			GameAnalytics.NewDesignEvent("Game:Puzzle:Replay:Pacakge" + Game.numLevelPackage.ToString("D2") + ":Level" + Game.numLevel.ToString("D2"));
@@ -171,9 +167,7 @@ public class GameButtons : MonoBehaviour
 
 	public void PauseLoad()
 	{
-		string mode;
-		mode = Game.mode;
-		switch (mode)
+		switch (Game.mode)
 		{
 		case "Puzzles":
 			GameAnalytics.NewDesignEvent("Game:Puzzle:Pause:Pacakge" + Game.numLevelPackage.ToString("D2") + ":Level" + Game.numLevel.ToString("D2"));
@@ -207,9 +201,7 @@ public class GameButtons : MonoBehaviour
 
 	public void PauseReplayButton()
 	{
-		string mode;
-		mode = Game.mode;
-		switch (mode)
+		switch (Game.mode)
 		{
 		case "Puzzles":
 			GameAnalytics.NewDesignEvent("Game:Puzzle:Replay:Pacakge" + Game.numLevelPackage.ToString("D2") + ":Level" + Game.numLevel.ToString("D2"));
@@ -349,9 +341,7 @@ public class GameButtons : MonoBehaviour
 
 	public void ExitToMap()
 	{
-		string mode;
-		mode = Game.mode;
-		switch (mode)
+		switch (Game.mode)
 		{
 		case "Puzzles":
 			GameAnalytics.NewDesignEvent("Game:Puzzle:Exit:Pacakge" + Game.numLevelPackage.ToString("D2") + ":Level" + Game.numLevel.ToString("D2"));

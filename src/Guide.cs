@@ -24,10 +24,10 @@ public class Guide : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				Guide.guideArray[j, i] = (GameObject)UnityEngine.Object.Instantiate(this.guideObject, new Vector3(Globals.guideX + (float)j * Globals.boardCellSize, Globals.guideY - (float)i * Globals.boardCellSize, -1f), this.guideObject.transform.rotation);
-				GuideObject component = Guide.guideArray[j, i].GetComponent<GuideObject>();
-				component.x = j;
-				component.y = i;
+				Guide.guideArray[j, i] = (GameObject)UnityEngine.Object.Instantiate(this.guideObject, new Vector3(Globals.guideX + j * Globals.boardCellSize, Globals.guideY - i * Globals.boardCellSize, -1f), this.guideObject.transform.rotation);
+				GuideObject guideObject = Guide.guideArray[j, i].GetComponent<GuideObject>();
+				guideObject.x = j;
+				guideObject.y = i;
 				Guide.RemoveCell(j, i);
 			}
 		}
@@ -71,8 +71,7 @@ public class Guide : MonoBehaviour
 
 	public static bool IsInGuide(int x, int y)
 	{
-		bool value = true;
-		return Guide.guideArray[x, y].activeSelf == value;
+		return Guide.guideArray[x, y].activeSelf;
 	}
 
 	public static void AddCell(int x, int y)
@@ -92,41 +91,37 @@ public class Guide : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				GameObject gameObject = Board.boardArray[i, j];
-				if (gameObject != null && gameObject.GetComponent<Piece>() != null)
+				GameObject cellObject = Board.boardArray[i, j];
+				if (cellObject != null && cellObject.GetComponent<Piece>() != null)
 				{
-					Piece component = gameObject.GetComponent<Piece>();
-					Guide.CreateGuide(component.x, component.y, component.piece, component.color);
+					Piece piece = cellObject.GetComponent<Piece>();
+					Guide.CreateGuide(piece.x, piece.y, piece.piece, piece.color);
 				}
 			}
 		}
-		GameObject[,] obj;
-		obj = Board.boardArray;
-		int length;
-		length = obj.GetLength(0);
-		int length2;
-		length2 = obj.GetLength(1);
-		for (int num = 0; num < length; num++)
+		GameObject[,] board = Board.boardArray;
+		int width = board.GetLength(0);
+		int height = board.GetLength(1);
+		for (int x = 0; x < width; x++)
 		{
-			for (int num2 = 0; num2 < length2; num2++)
+			for (int y = 0; y < height; y++)
 			{
-				GameObject gameObject2;
-				gameObject2 = obj[num, num2];
-				if (gameObject2 != null)
+				GameObject cellObject = board[x, y];
+				if (cellObject != null)
 				{
-					if (gameObject2.GetComponent<Piece>() != null)
+					if (cellObject.GetComponent<Piece>() != null)
 					{
-						Piece component2 = gameObject2.GetComponent<Piece>();
-						if (component2.piece == "King" && Guide.IsInGuide(component2.x, component2.y))
+						Piece piece = cellObject.GetComponent<Piece>();
+						if (piece.piece == "King" && Guide.IsInGuide(piece.x, piece.y))
 						{
 							Guide.CleanGuide();
 							return true;
 						}
 					}
-					else if (gameObject2.GetComponent<Item>() != null)
+					else if (cellObject.GetComponent<Item>() != null)
 					{
-						Item component3 = gameObject2.GetComponent<Item>();
-						if (component3.item == "Target" && Guide.IsInGuide(component3.x, component3.y))
+						Item item = cellObject.GetComponent<Item>();
+						if (item.item == "Target" && Guide.IsInGuide(item.x, item.y))
 						{
 							Guide.CleanGuide();
 							return true;
@@ -142,59 +137,48 @@ public class Guide : MonoBehaviour
 	public static List<int[]> GetCheck()
 	{
 		List<int[]> list = new List<int[]>();
-		GameObject[,] obj2;
-		obj2 = Board.boardArray;
-		int length2;
-		length2 = obj2.GetLength(0);
-		int length;
-		length = obj2.GetLength(1);
-		for (int num = 0; num < length2; num++)
+		GameObject[,] board = Board.boardArray;
+		int width = board.GetLength(0);
+		int height = board.GetLength(1);
+		for (int x = 0; x < width; x++)
 		{
-			for (int num2 = 0; num2 < length; num2++)
+			for (int y = 0; y < height; y++)
 			{
-				GameObject gameObject2;
-				gameObject2 = obj2[num, num2];
-				if (gameObject2 != null && gameObject2.GetComponent<Piece>() != null)
+				GameObject attackerObject = board[x, y];
+				if (attackerObject != null && attackerObject.GetComponent<Piece>() != null)
 				{
-					Piece component = gameObject2.GetComponent<Piece>();
-					Guide.CreateGuide(component.x, component.y, component.piece, component.color);
-					GameObject[,] obj;
-					obj = Board.boardArray;
-					int length4;
-					length4 = obj.GetLength(0);
-					int length3;
-					length3 = obj.GetLength(1);
-					for (int num3 = 0; num3 < length4; num3++)
+					Piece attacker = attackerObject.GetComponent<Piece>();
+					Guide.CreateGuide(attacker.x, attacker.y, attacker.piece, attacker.color);
+					for (int targetX = 0; targetX < width; targetX++)
 					{
-						for (int num4 = 0; num4 < length3; num4++)
+						for (int targetY = 0; targetY < height; targetY++)
 						{
-							GameObject gameObject;
-							gameObject = obj[num3, num4];
-							if (gameObject != null && gameObject.GetComponent<Piece>() != null)
+							GameObject cellObject = board[targetX, targetY];
+							if (cellObject != null && cellObject.GetComponent<Piece>() != null)
 							{
-								Piece component2 = gameObject.GetComponent<Piece>();
-								if (component2.piece == "King" && Guide.IsInGuide(component2.x, component2.y))
+								Piece piece = cellObject.GetComponent<Piece>();
+								if (piece.piece == "King" && Guide.IsInGuide(piece.x, piece.y))
 								{
 									list.Add(new int[]
 									{
-										component.x,
-										component.y,
-										component2.x,
-										component2.y
+										attacker.x,
+										attacker.y,
+										piece.x,
+										piece.y
 									});
 								}
 							}
-							else if (gameObject != null && gameObject.GetComponent<Item>() != null)
+							else if (cellObject != null && cellObject.GetComponent<Item>() != null)
 							{
-								Item component3 = gameObject.GetComponent<Item>();
-								if (component3.item == "Target" && Guide.IsInGuide(component3.x, component3.y))
+								Item item = cellObject.GetComponent<Item>();
+								if (item.item == "Target" && Guide.IsInGuide(item.x, item.y))
 								{
 									list.Add(new int[]
 									{
-										component.x,
-										component.y,
-										component3.x,
-										component3.y
+										attacker.x,
+										attacker.y,
+										item.x,
+										item.y
 									});
 								}
 							}
@@ -214,15 +198,15 @@ public class Guide : MonoBehaviour
 		{
 			if (gameObject != null && gameObject.GetComponent<Piece>() != null && gameObject.GetComponent<Piece>().color == color)
 			{
-				Piece component = gameObject.GetComponent<Piece>();
-				Guide.CreateGuide(component.x, component.y, component.piece, component.color);
+				Piece piece = gameObject.GetComponent<Piece>();
+				Guide.CreateGuide(piece.x, piece.y, piece.piece, piece.color);
 				for (int i = 0; i < 8; i++)
 				{
 					for (int j = 0; j < 8; j++)
 					{
 						if (Guide.IsInGuide(j, i))
 						{
-							moves.Add(new int[] { component.x, component.y, j, i });
+							moves.Add(new int[] { piece.x, piece.y, j, i });
 						}
 					}
 				}

@@ -19,8 +19,7 @@ public class GuideObject : MonoBehaviour
 	{
 		if (Board.instance.isClickedCell)
 		{
-			Piece piece;
-			piece = Board.GetPiece(Board.instance.clickedCell);
+			Piece piece = Board.GetPiece(Board.instance.clickedCell);
 			Board.instance.isClickedCell = false;
 			UnityEngine.Object.Destroy(piece.dragEffect);
 			Guide.CleanGuide();
