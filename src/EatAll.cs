@@ -61,13 +61,13 @@ public class EatAll : GameMode
             GameObject piece;
 
             GameObject[,] boardArray = Board.boardArray;
-            int height = boardArray.GetLength(0);
-            int width = boardArray.GetLength(1);
-            for (int y = 0; y < height; y++)
+            int width = boardArray.GetLength(0);
+            int height = boardArray.GetLength(1);
+            for (int x = 0; x < width; x++)
             {
-                for (int x = 0; x < width; x++)
+                for (int y = 0; y < height; y++)
                 {
-                    piece = boardArray[y, x];
+                    piece = boardArray[x, y];
                     if (piece != null && piece.GetComponent<Piece>() != null)
                     {
                         piece.GetComponent<Piece>().Blink(1000);
@@ -170,18 +170,18 @@ public class EatAll : GameMode
 
         #region Collect monsters
 
-        GameObject piece;
+        GameObject cellObject;
         GameObject[,] boardArray = Board.boardArray;
-        int height = boardArray.GetLength(0);
-        int width = boardArray.GetLength(1);
-        for (int y = 0; y < height; y++)
+        int width = boardArray.GetLength(0);
+        int height = boardArray.GetLength(1);
+        for (int x = 0; x < width; x++)
         {
-            for (int x = 0; x < width; x++)
+            for (int y = 0; y < height; y++)
             {
-                piece = boardArray[y, x];
-                if (piece != null && piece.GetComponent<Monster>() != null)
+                cellObject = boardArray[x, y];
+                if (cellObject != null && cellObject.GetComponent<Monster>() != null)
                 {
-                    monsters.Add(piece);
+                    monsters.Add(cellObject);
                 }
             }
         }

@@ -154,8 +154,7 @@ public class Files : MonoBehaviour
 
 	public static Dictionary<string, object> GetProblem(int numPosition)
 	{
-		Dictionary<string, object> p = (Dictionary<string, object>) problems[numPosition];
-		return p;
+		return (Dictionary<string, object>) problems[numPosition];
 	}
 
 	public static string GetMode(int numPosition)
@@ -175,8 +174,8 @@ public class Files : MonoBehaviour
 	/// </summary>
 	public static int GetPlayChessDifficulty(int numPosition)
 	{
-        object i = GetProblem(numPosition)["difficulty"];
-        return int.Parse(string.Format("{0}", i));
+        object value = GetProblem(numPosition)["difficulty"];
+        return int.Parse(string.Format("{0}", value));
 	}
 	
 	/// <summary>
@@ -208,20 +207,20 @@ public class Files : MonoBehaviour
 
 	public static int GetLimitNumMoves(int numPosition)
 	{
-        object i = GetProblem(numPosition)["numMoves"];
-        return int.Parse(string.Format("{0}", i));
+        object value = GetProblem(numPosition)["numMoves"];
+        return int.Parse(string.Format("{0}", value));
 	}
 
     internal static float GetTime(int numPosition)
     {
-        object i = GetProblem(numPosition)["time"];
-        return (float) int.Parse(string.Format("{0}", i));
+        object value = GetProblem(numPosition)["time"];
+        return int.Parse(string.Format("{0}", value));
     }
 
     public static int GetNumPoints(int numPosition)
 	{
-        object i = GetProblem(numPosition)["numPoints"];
-        return int.Parse(string.Format("{0}", i));
+        object value = GetProblem(numPosition)["numPoints"];
+        return int.Parse(string.Format("{0}", value));
 	}
 
     //Update Game

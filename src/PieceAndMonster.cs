@@ -16,8 +16,7 @@ public class PieceAndMonster : MonoBehaviour
 
     public static void UpdateMonster()
     {
-        int num = Game.numLevelPackage;
-        instance.monster.GetComponent<SpriteRenderer>().sprite = Game.instance.monstersSprites[num];
+        instance.monster.GetComponent<SpriteRenderer>().sprite = Game.instance.monstersSprites[Game.numLevelPackage];
     }
 
     public void AnimateMonster()
@@ -34,8 +33,7 @@ public class PieceAndMonster : MonoBehaviour
 
     public static void UpdatePiece()
     {
-        int num = SaveLoad.savedUser.GetNumPiece();
-        instance.piece.GetComponent<SpriteRenderer>().sprite = Game.instance.piecesSprites[num];
+        instance.piece.GetComponent<SpriteRenderer>().sprite = Game.instance.piecesSprites[SaveLoad.savedUser.GetNumPiece()];
     }
 
     public void AnimatePiece()

@@ -55,12 +55,12 @@ public class SaveLoad : MonoBehaviour {
                     XmlSerializer xmlFormat = new XmlSerializer(typeof(Users));
 
                     MemoryStream ms = new MemoryStream(System.Convert.FromBase64String(users));
-                    Users users2 = (Users)xmlFormat.Deserialize(ms);
+                    Users loadedUsers = (Users)xmlFormat.Deserialize(ms);
 
                     // Only a successful decode sets savedUser here, to the stored current user.
-                    savedUser = users2.GetCurrentUser();
+                    savedUser = loadedUsers.GetCurrentUser();
 
-                    return users2;
+                    return loadedUsers;
                 }
                 else {
                     return new Users(true);

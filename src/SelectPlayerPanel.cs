@@ -35,9 +35,9 @@ public class SelectPlayerPanel : MonoBehaviour {
             toggle.GetComponent<Toggle>().group = selectPlayerToggles.GetComponent<ToggleGroup>();
             toggle.GetComponentInChildren<Text>().text = users[i].GetName();
 
-            int num = SaveLoad.savedUsers.users[i].GetNumPiece();
+            int numPiece = SaveLoad.savedUsers.users[i].GetNumPiece();
 
-            toggle.transform.FindChild("Piece").gameObject.GetComponentInChildren<Image>().sprite = Sprites.pieces[SaveLoad.savedUser.currentSprites][num];
+            toggle.transform.FindChild("Piece").gameObject.GetComponentInChildren<Image>().sprite = Sprites.pieces[SaveLoad.savedUser.currentSprites][numPiece];
 
             int currentUser = SaveLoad.savedUsers.currentUser;
 

@@ -35,7 +35,8 @@ public class guideBishop : MonoBehaviour
 			{
 				break;
 			}
-			k = k + 1 + l - l--;
+			k++;
+			l--;
 		}
 		int m = column - 1;
 		int n = row + 1;
@@ -53,16 +54,17 @@ public class guideBishop : MonoBehaviour
 			{
 				break;
 			}
-			m = m - 1 + n - n++;
+			m--;
+			n++;
 		}
-		int num = column + 1;
-		int num2 = row + 1;
-		while (num < 8 && num2 < 8)
+		int p = column + 1;
+		int q = row + 1;
+		while (p < 8 && q < 8)
 		{
-			if (Board.CellIsFree(num, num2) || Board.CellCanBeEaten(num, num2, color))
+			if (Board.CellIsFree(p, q) || Board.CellCanBeEaten(p, q, color))
 			{
-				Guide.AddCell(num, num2);
-				if (!Board.CellIsFree(num, num2))
+				Guide.AddCell(p, q);
+				if (!Board.CellIsFree(p, q))
 				{
 					break;
 				}
@@ -71,7 +73,8 @@ public class guideBishop : MonoBehaviour
 			{
 				break;
 			}
-			num = num + 1 + num2 - num2++;
+			p++;
+			q++;
 		}
 	}
 }

@@ -4,7 +4,7 @@ public class guideKnight : MonoBehaviour
 {
 	public static void Create(int column, int row, string color)
 	{
-		int[] array = new int[]
+		int[] columnOffsets = new int[]
 		{
 			1,
 			2,
@@ -15,7 +15,7 @@ public class guideKnight : MonoBehaviour
 			-2,
 			1
 		};
-		int[] array2 = new int[]
+		int[] rowOffsets = new int[]
 		{
 			2,
 			1,
@@ -28,13 +28,13 @@ public class guideKnight : MonoBehaviour
 		};
 		for (int i = 0; i < 8; i++)
 		{
-			int num = column + array[i];
-			int num2 = row + array2[i];
-			if (Board.InRange(num) && Board.InRange(num2))
+			int newColumn = column + columnOffsets[i];
+			int newRow = row + rowOffsets[i];
+			if (Board.InRange(newColumn) && Board.InRange(newRow))
 			{
-				if (Board.CellIsFree(num, num2) || Board.CellCanBeEaten(num, num2, color))
+				if (Board.CellIsFree(newColumn, newRow) || Board.CellCanBeEaten(newColumn, newRow, color))
 				{
-					Guide.AddCell(num, num2);
+					Guide.AddCell(newColumn, newRow);
 				}
 			}
 		}

@@ -4,33 +4,33 @@ public class guidePawn : MonoBehaviour
 {
 	public static void Create(int column, int row, string color)
 	{
-		int num;
+		int direction;
 		if (color == "White")
 		{
-			num = 1;
+			direction = 1;
 		}
 		else
 		{
-			num = -1;
+			direction = -1;
 		}
-		if (Board.InRange(row - num) && Board.CellIsFree(column, row - num))
+		if (Board.InRange(row - direction) && Board.CellIsFree(column, row - direction))
 		{
-			Guide.AddCell(column, row - num);
-			if ((num == 1 && row == 6) || (num == -1 && row == 1))
+			Guide.AddCell(column, row - direction);
+			if ((direction == 1 && row == 6) || (direction == -1 && row == 1))
 			{
-				if (Board.InRange(row - 2 * num) && Board.CellIsFree(column, row - 2 * num))
+				if (Board.InRange(row - 2 * direction) && Board.CellIsFree(column, row - 2 * direction))
 				{
-					Guide.AddCell(column, row - 2 * num);
+					Guide.AddCell(column, row - 2 * direction);
 				}
 			}
 		}
-		if (Board.InRange(column + 1) && Board.InRange(row - num) && Board.CellCanBeEaten(column + 1, row - num, color))
+		if (Board.InRange(column + 1) && Board.InRange(row - direction) && Board.CellCanBeEaten(column + 1, row - direction, color))
 		{
-			Guide.AddCell(column + 1, row - num);
+			Guide.AddCell(column + 1, row - direction);
 		}
-		if (Board.InRange(column - 1) && Board.InRange(row - num) && Board.CellCanBeEaten(column - 1, row - num, color))
+		if (Board.InRange(column - 1) && Board.InRange(row - direction) && Board.CellCanBeEaten(column - 1, row - direction, color))
 		{
-			Guide.AddCell(column - 1, row - num);
+			Guide.AddCell(column - 1, row - direction);
 		}
 	}
 }
