@@ -433,7 +433,7 @@ public class Files : MonoBehaviour
 	internal static bool IsTimeTrialPackage(int numMap, int numPackage)
 	{
 		// A package counts as time trial only by its size: 10 or more problems.
-		return (GetNumProblemsInPackage(numMap, numPackage) >= 10);
+		return (GetNumProblemsInPackage(numMap, numPackage) >= Globals.TimeTrialNumProblems);
 	}
 
 	internal static bool IsPlayChessPackage(int numMap, int numPackage)

@@ -67,13 +67,7 @@ public class Instructions : MonoBehaviour
 		Instructions.numMoves = Files.GetNumMoves(Instructions.numLevel) + 1;
 		if (Instructions.mode == "Puzzles" || Instructions.mode == "TimeTrial")
 		{
-			this.levelNameObject.name = string.Concat(new object[]
-			{
-				"Text_level",
-				Levels.numMap,
-				"-",
-				Instructions.numLevel
-			});
+			this.levelNameObject.name = "Text_level" + Levels.numMap + "-" + Instructions.numLevel;
 		}
 		else
 		{

@@ -66,14 +66,14 @@ public class ParticleManager : MonoBehaviour
     internal void CreatePromotionParticle(int x, int y)
     {
         Sounds.instance.Play(Sounds.instance.promotionSound);
-        GameObject particle = (GameObject)Instantiate(promotionParticle, Board.GetCellPosition(x, y), Game.instance.gameObject.transform.rotation);
+        Instantiate(promotionParticle, Board.GetCellPosition(x, y), Game.instance.gameObject.transform.rotation);
     }
 
     internal void CreateCastlingParticle(int x, int y, int newX, int newY)
     {
         Sounds.instance.Play(Sounds.instance.castlingSound);
         
-        GameObject particle = (GameObject)Instantiate(castlingParticle, Vector2.Lerp(Board.GetCellPosition(x, y), Board.GetCellPosition(newX, newY), 0.5f), Game.instance.gameObject.transform.rotation);
+        Instantiate(castlingParticle, Vector2.Lerp(Board.GetCellPosition(x, y), Board.GetCellPosition(newX, newY), 0.5f), Game.instance.gameObject.transform.rotation);
     }
 
     internal void createValueParticle(string piece, int x, int y)

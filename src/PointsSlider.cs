@@ -48,7 +48,7 @@ public class PointsSlider : MonoBehaviour
         {
             stars[i].GetComponent<Image>().sprite = inActiveStar;
         }
-        numStars = Globals.CalculateStars((float)value / maxValue);
+        numStars = Globals.CalculateStars(value / maxValue);
         for (int i = 0; i < numStars; i++)
         {
             AddStar(i);
@@ -76,7 +76,7 @@ public class PointsSlider : MonoBehaviour
             sliderObject.GetComponent<Slider>().value =
                 Mathf.MoveTowards(sliderObject.GetComponent<Slider>().value, value, step);
 
-            int newNumStars = Globals.CalculateStars((float)sliderObject.GetComponent<Slider>().value / maxValue);
+            int newNumStars = Globals.CalculateStars(sliderObject.GetComponent<Slider>().value / maxValue);
             for (int i = numStars; i < newNumStars; i++)
             {
                 AddStar(i);

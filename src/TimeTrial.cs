@@ -40,7 +40,7 @@ public class TimeTrial : Puzzles
 
         TimeTrialStars.AddStar();
 
-        if (TimeTrialStars.numStars == 10)
+        if (TimeTrialStars.numStars == Globals.TimeTrialNumProblems)
         {
             SaveLoad.savedUser.CompletedTimeTrial(Levels.numMap, Game.numLevelPackage, TimeTrialStars.numStars);
             GameButtons.instance.Invoke("TimeTrialFinishedLoad", 2);
@@ -66,7 +66,7 @@ public class TimeTrial : Puzzles
     internal static void CreateRandomArray()
     {
         randArr = new List<int>();
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < Globals.TimeTrialNumProblems; i++)
         {
             int arrNum = Random.Range(0, Files.GetNumProblems());
 

@@ -29,7 +29,7 @@ public class User
 
 	public User(string name="No name")
 	{
-        this.numVersion = 22;
+        this.numVersion = Globals.numVersion;
         this.soundOn = true;
         this.timePlayed = 0;
         this.firstTime = true;
@@ -190,7 +190,7 @@ public class User
 			}
 			foreach(int level in mapSave.timeTrial)
 				{
-					if (level==10)
+					if (level==Globals.TimeTrialNumProblems)
 					temp++;
 				}
 		return temp;
@@ -218,7 +218,7 @@ public class User
 		if(pieces == Globals.starsForPieces.Length-1){
 			return 1;
 		}else{
-			return (float)(1f*(stars-Globals.starsForPieces[pieces])/(Globals.starsForPieces[pieces+1]-Globals.starsForPieces[pieces]));
+			return 1f*(stars-Globals.starsForPieces[pieces])/(Globals.starsForPieces[pieces+1]-Globals.starsForPieces[pieces]);
 		}
 	}
 

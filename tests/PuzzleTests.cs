@@ -1,4 +1,4 @@
-// The puzzles (J12-J15) played from the map through the mouse, with the branches they rest on.
+// The puzzles played from the map through the mouse, with the branches they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
