@@ -194,7 +194,7 @@ public class Board : MonoBehaviour
             // Stops caging if the level number changes while the coroutine is still waiting.
             if (Game.numLevel == numLevel)
             {
-                GameObject cage = (GameObject)Instantiate(cageObject, GetCellPosition(p.x, p.y), Game.instance.gameObject.transform.rotation);
+                GameObject cage = Instantiate(cageObject, GetCellPosition(p.x, p.y), Game.instance.gameObject.transform.rotation);
                 cage.transform.parent = p.transform;
                 // A random 0.1–0.3 second pause between cages.
                 yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));

@@ -24,7 +24,7 @@ public class Guide : MonoBehaviour
 		{
 			for (int j = 0; j < 8; j++)
 			{
-				Guide.guideArray[j, i] = (GameObject)UnityEngine.Object.Instantiate(this.guideObject, new Vector3(Globals.guideX + j * Globals.boardCellSize, Globals.guideY - i * Globals.boardCellSize, -1f), this.guideObject.transform.rotation);
+				Guide.guideArray[j, i] = UnityEngine.Object.Instantiate(this.guideObject, new Vector3(Globals.guideX + j * Globals.boardCellSize, Globals.guideY - i * Globals.boardCellSize, -1f), this.guideObject.transform.rotation);
 				GuideObject guideObject = Guide.guideArray[j, i].GetComponent<GuideObject>();
 				guideObject.x = j;
 				guideObject.y = i;

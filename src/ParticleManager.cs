@@ -43,7 +43,7 @@ public class ParticleManager : MonoBehaviour
     {
         // The midpoint of the two cells centers the ray effect between the attacker and the
         // target.
-        GameObject particle = (GameObject) Instantiate(checkParticle,
+        GameObject particle = Instantiate(checkParticle,
             Vector2.Lerp(Board.GetCellPosition(x, y), Board.GetCellPosition(newX, newY), 0.5f),
             Game.instance.gameObject.transform.rotation);
 
@@ -78,7 +78,7 @@ public class ParticleManager : MonoBehaviour
 
     internal void createValueParticle(string piece, int x, int y)
     {
-        GameObject particle = (GameObject)Instantiate(valueParticle, Board.GetCellPosition(x, y), Game.instance.gameObject.transform.rotation);
+        GameObject particle = Instantiate(valueParticle, Board.GetCellPosition(x, y), Game.instance.gameObject.transform.rotation);
 
         Texture texture;
         // Textures follow the usual piece values: Pawn 1, Knight or Bishop 3, Rook 5, Queen 9. Any

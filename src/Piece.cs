@@ -56,7 +56,7 @@ public class Piece : CellObject
             GetComponent<AudioSource>().PlayOneShot(dragSound);
             if (dragEffect == null)
             {
-                dragEffect = Instantiate(dragParticle, transform.position, transform.rotation) as GameObject;
+                dragEffect = Instantiate(dragParticle, transform.position, transform.rotation);
                 dragEffect.transform.parent = transform;
             }
         }

@@ -29,7 +29,7 @@ public class SelectPlayerPanel : MonoBehaviour {
         selectPlayerToggles.GetComponent<RectTransform>().SetHeight(selectPlayerTogglesHeight * users.Count);
 
         for (int i = 0; i < users.Count; i++) {
-            GameObject toggle = Instantiate(selectPlayerToggle) as GameObject;
+            GameObject toggle = Instantiate(selectPlayerToggle);
 
             toggle.transform.SetParent(selectPlayerToggles.transform);
             toggle.GetComponent<Toggle>().group = selectPlayerToggles.GetComponent<ToggleGroup>();
